@@ -100,6 +100,35 @@ public partial class Employee : MonoBehaviour
 	public Vector2 pIconSitOffset;
 	public Vector2 pIconWalkOffset;
 
+	public virtual void Start()
+	{
+		//get components
+		pCompAnimatedSprite = (tk2dAnimatedSprite)pEmployee.GetComponent(typeof(tk2dAnimatedSprite));
+		pCompGameState = (GameState)GameObject.Find("GameState").GetComponent(typeof(GameState));
+		pCompJObject = (JObject)GetComponent(typeof(JObject));
+		pCompMap = (JMap)pCompGameState.pOffice.GetComponent(typeof(JMap));
+
+		//set timers
+		pAnimationTimer = (JTimer)gameObject.AddComponent(typeof(JTimer));
+		pEnergyTimer = (JTimer)gameObject.AddComponent(typeof(JTimer));
+		pEffectTimer = (JTimer)gameObject.AddComponent(typeof(JTimer));
+		pLeaveTimer = (JTimer)gameObject.AddComponent(typeof(JTimer));
+		SetAnimationTimer();
+		SetEnergyTimer();
+		SetEffectTimer();
+		SetLeaveTimer();
+		SetStatusBox();
+
+		//hook animation events
+		pCompAnimatedSprite.animationEventDelegate = AnimationTrigger;
+		pCompAnimatedSprite.animationCompleteDelegate = AnimationComplete;
+
+		// Bosses and new hires start out of sight and walk in later. Everyone else sits down.
+		if (pIsBoss || pIsNew)
+			Disappear();
+		else
+			Idle(false);
+	}
 	public virtual void SetStatusBox()
 	{
 		//find game objects
@@ -585,6 +614,20 @@ public partial class Employee : MonoBehaviour
 		WalkTo("door");
 		pCompGameState.RemoveMotivate(pID);
 	}
+	public virtual void VacationExit()
+	{
+		// Away on the "moraleLeave" effect. When it runs out, RemoveEffect calls VacationReturn.
+		Disappear();
+		SetEffect("moraleLeave", "0", 20);
+	}
+	public virtual void VacationReturn()
+	{
+		// Back in through the door. The task is unassigned, so WalkComplete sits the employee down.
+		pTaskAssigned = false;
+		pIsClickable = true;
+		Reappear();
+		WalkTo("desk" + pDesk + "Up");
+	}
 	public virtual IEnumerator Leave()
 	{
 
@@ -635,6 +678,15 @@ public partial class Employee : MonoBehaviour
 		Disappear();
 		pLeaveTimer.Reset();
 		pLeaveTimer.Resume();
+	}
+	public virtual void ReturnFromLeave()
+	{
+		// Back in through the door. WalkComplete turns "returnFromLeave" into ApplyReturnEffect.
+		pLeaveTimer.Pause();
+		pTaskAssigned = true;
+		pTask = "returnFromLeave";
+		Reappear();
+		WalkTo("desk" + pDesk + "Up");
 	}
 
 	//Boss Functions
@@ -1476,9 +1528,8 @@ public partial class Employee : MonoBehaviour
 			return;
 
 		pLeaveCounter--;
-		// Leave checks below zero while effects check at or below zero. So a leave of 3 counts 2,
-		// 1, 0, -1 and returns on the fourth tick.
-		if (pLeaveCounter < 0)
+		// A leave of 3 counts 2, 1, 0 and returns on the third tick, as effects do.
+		if (pLeaveCounter <= 0)
 			ReturnFromLeave();
 	}
 	public virtual bool TutorialWait()
@@ -1690,7 +1741,7 @@ public partial class Employee : MonoBehaviour
 		// Boost is 20 + floor(80 × pMotivate / 100). For example, 50 gives 60, and 99 gives 20 +
 		// 79 = 99. A boost effect of "1.5" turns 60 into 90.
 		pMotivateIncrease = 20 + UnityBuiltins.parseInt(80 * (UnityBuiltins.parseFloat(pMotivate) / 100f));
-		if (pEffect == "allBoost" || pEffect == "motivateBoost")
+		if (pEffect == "allBoost" || pEffect == "motivationBoost")
 			pMotivateIncrease = UnityBuiltins.parseInt(UnityBuiltins.parseFloat(pMotivateIncrease) * UnityBuiltins.parseFloat(pEffectVar));
 	}
 	public virtual void GetStatIncrease()

@@ -61,7 +61,7 @@ public class EmployeesMenu : MonoBehaviour
         JFunc.ActivateAll(gameObject);
         // Index 0 of pEmployees is skipped, and card i-1 shows pEmployees[i]. With 3 employees
         // (length 4) and 5 slots, cards 0–2 are filled, card 3 is empty and the rest are locked.
-        for (int i = 1; i <= 7; i++)
+        for (int i = 1; i <= pEmployeeCards.Length; i++)
         {
             if (i < pEmployees.length)
             {

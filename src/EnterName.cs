@@ -80,8 +80,8 @@ public class EnterName : MonoBehaviour
     public virtual void  Close()
     {
         print("enter name close");
-        // Close returns to window 1, not to the saved pPreviousWindow.
-        JFunc.ChangeActiveWindow(1, "Main GUI Camera");
+        // Close returns to the window that Open saved.
+        JFunc.ChangeActiveWindow(pPreviousWindow, "Main GUI Camera");
         pGreyPanel.SetActive(false);
         gameObject.SetActive(false);
     }

@@ -1,0 +1,97 @@
+// Stand-in for UnityScript.Lang, the library of compiled UnityScript code: its dynamic Array, the
+// parseInt/parseFloat built-ins and the runtime's late-bound member access and calls.
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace UnityScript.Lang
+{
+    public class Array : CollectionBase
+    {
+        public int length
+        {
+            get { return Count; }
+        }
+
+        public object this[int index]
+        {
+            get { return InnerList[index]; }
+            set { InnerList[index] = value; }
+        }
+
+        public void Add(object value)
+        {
+            InnerList.Add(value);
+        }
+
+        /// <summary>Removes and returns the first element.</summary>
+        public object Shift()
+        {
+            object first = InnerList[0];
+            InnerList.RemoveAt(0);
+            return first;
+        }
+    }
+
+    public static class UnityBuiltins
+    {
+        /// <summary>Truncates toward zero, so "7.9" gives 7.</summary>
+        public static int parseInt(string value)
+        {
+            return (int) double.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        public static int parseInt(float value)
+        {
+            return (int) value;
+        }
+
+        public static float parseFloat(string value)
+        {
+            return float.Parse(value, CultureInfo.InvariantCulture);
+        }
+
+        public static float parseFloat(int value)
+        {
+            return value;
+        }
+
+        public static float parseFloat(float value)
+        {
+            return value;
+        }
+    }
+
+    public static class UnityRuntimeServices
+    {
+        /// <summary>A field or property by name; on a GameObject, of the component that has it.</summary>
+        public static object GetProperty(object target, string name)
+        {
+            GameObject gameObject = target as GameObject;
+            object[] holders = gameObject == null ? new[] { target } : new object[] { gameObject }.Concat(gameObject.components).ToArray();
+            foreach (object holder in holders)
+            {
+                FieldInfo field = holder.GetType().GetField(name);
+                if (field != null)
+                    return field.GetValue(holder);
+                PropertyInfo property = holder.GetType().GetProperty(name);
+                if (property != null)
+                    return property.GetValue(holder);
+            }
+            throw new MissingMemberException(target + " has no member " + name);
+        }
+
+        /// <summary>Calls the overload whose parameters take the arguments' runtime types.</summary>
+        public static object Invoke(object target, string name, object[] args, Type scriptBaseType)
+        {
+            MethodInfo method = target.GetType().GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length
+                && m.GetParameters().Select((p, i) => args[i] == null || p.ParameterType.IsInstanceOfType(args[i])).All(fits => fits));
+            if (method == null)
+                throw new MissingMethodException(target + " has no " + name + " for these arguments");
+            return method.Invoke(target, args);
+        }
+    }
+}
