@@ -373,8 +373,9 @@ namespace UnityEngine
 
     /// <summary>
     /// The engine's frame loop in simulated time. Each frame: Start once for new enabled behaviours of
-    /// active objects, Update, the HOTween tweens, coroutines waiting on a frame, OnTriggerEnter and
-    /// OnTriggerStay for overlapping enabled box colliders, then LateUpdate. An exception in a script is
+    /// active objects, OnTriggerEnter and OnTriggerStay for overlapping enabled box colliders (physics
+    /// comes before Update, so it sees the positions that LateUpdate left), Update, the HOTween tweens,
+    /// coroutines waiting on a frame, then LateUpdate. An exception in a script is
     /// printed and the frame goes on, as the engine logs it.
     /// </summary>
     public static class Simulation
@@ -395,6 +396,7 @@ namespace UnityEngine
             foreach (MonoBehaviour behaviour in Live())
                 if (started.Add(behaviour))
                     Call(behaviour, "Start", new object[0]);
+            Triggers();
             foreach (MonoBehaviour behaviour in Live())
                 if (started.Contains(behaviour))
                     Call(behaviour, "Update", new object[0]);
@@ -404,7 +406,6 @@ namespace UnityEngine
             foreach (KeyValuePair<MonoBehaviour, IEnumerator> routine in waiting)
                 if (routine.Key.gameObject.activeInHierarchy)
                     StartCoroutine(routine.Key, routine.Value);
-            Triggers();
             foreach (MonoBehaviour behaviour in Live())
                 if (started.Contains(behaviour))
                     Call(behaviour, "LateUpdate", new object[0]);
