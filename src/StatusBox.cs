@@ -16,8 +16,14 @@ public class StatusBox : MonoBehaviour
     // Seconds that an action takes without a speed boost.
     public float pTaskTime = 10;
     GameObject pEmployee;
+    EmployeeCard pCompEmployeeCard;
     bool pRunning;
     float pProgress;
+
+    public virtual void Start()
+    {
+        pCompEmployeeCard = ((EmployeeCard) ((GameState) GameObject.Find("GameState").GetComponent(typeof(GameState))).pEmployeeCard.GetComponent(typeof(EmployeeCard)));
+    }
 
     public virtual void SetEmployee(GameObject employee)
     {
@@ -68,7 +74,7 @@ public class StatusBox : MonoBehaviour
         pProgress = Math.Min(1, pProgress + Time.deltaTime * speed / pTaskTime);
         ((UISlider) pBar.GetComponent(typeof(UISlider))).sliderValue = pProgress;
         if (GameState.pActiveEmployee == pEmployee)
-            ((EmployeeCard) ((GameState) GameObject.Find("GameState").GetComponent(typeof(GameState))).pEmployeeCard.GetComponent(typeof(EmployeeCard))).UpdateProgress(pProgress);
+            pCompEmployeeCard.UpdateProgress(pProgress);
         if (pProgress < 1)
             return;
         pRunning = false;
