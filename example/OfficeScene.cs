@@ -103,7 +103,7 @@ public static class OfficeScene
         GameObject newHire = Hire("Dan", 4, 2, 4, false);
         ((Employee) newHire.GetComponent(typeof(Employee))).pIsNew = true;
         state.pEmployees.Add(newHire);
-        ((Employee) Hire("Mr. Grant", 5, 5, 0, true).GetComponent(typeof(Employee))).pIsBoss = true;
+        ((Employee) Hire("Mr. Grant", 0, 5, 0, true).GetComponent(typeof(Employee))).pIsBoss = true;
 
         Zone("Depth Zone Hall", new Vector3(0, -90, -40), new Vector3(400, 60, 0));
         Zone("Depth Zone Top", new Vector3(0, 10, -15), new Vector3(400, 60, 0));

@@ -415,6 +415,17 @@ public class EmployeeCard : MonoBehaviour
         OpenTabMenu();
     }
     
+    public virtual void  CancelTaskClick()
+    {
+        ((Employee) GameState.pActiveEmployee.GetComponent(typeof(Employee))).CancelTask();
+    }
+    
+    public virtual void  TaskCompleteClick()
+    {
+        ((Employee) GameState.pActiveEmployee.GetComponent(typeof(Employee))).GiveReport();
+        UpdateCard();
+    }
+    
     public virtual void Main()
     {
     }

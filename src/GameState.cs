@@ -58,6 +58,7 @@ public class GameState : MonoBehaviour
     public virtual void ActionMotivate(int id)
     {
         ((Employee) pActiveEmployee.GetComponent(typeof(Employee))).StartMotivate(GetEmployee(id));
+        ((EmployeeCard) pEmployeeCard.GetComponent(typeof(EmployeeCard))).UpdateCard();
     }
 
     /// <summary>Whoever motivates this employee stops.</summary>

@@ -284,6 +284,11 @@ namespace UnityEngine
         {
             return new Vector2(v.x, v.y);
         }
+
+        public override string ToString()
+        {
+            return "(" + x + ", " + y + ")";
+        }
     }
 
     public struct Vector3
@@ -335,6 +340,11 @@ namespace UnityEngine
         public static Quaternion identity
         {
             get { return new Quaternion { w = 1 }; }
+        }
+
+        public override string ToString()
+        {
+            return "(" + x + ", " + y + ", " + z + ", " + w + ")";
         }
     }
 

@@ -32,10 +32,11 @@ public class JobTests : OfficeTest
         Run("wait 5.5");
         Assert.True(ann.pTaskComplete);
         Assert.True(Shown("Ann/Exclamation"));
-        Run("call Ann GiveReport");
+        Run("call \"Employee Card\" TaskCompleteClick");
         Assert.Equal("Sell went from 20 to 22 (+2).", Text("Dialogue Box/Result"));
         Run(CloseDialogue);
         Assert.Equal((22, 15300), (ann.pSell, ann.pSalary));
+        Assert.Equal((true, false), (Shown("Employee Card/ButtonAssignTask"), Shown("Employee Card/ButtonTaskComplete")));
         Assert.Equal("$60,300", Text("HUD Salaries"));
     }
 
@@ -81,6 +82,7 @@ public class JobTests : OfficeTest
         Employee ann = Emp("Ann"), ben = Emp("Ben");
         Run("set Ben Employee.pEnergy 40", "call Ann JOnClick", "call \"Motivate Card\" SetEmployee Ben", "call \"Motivate Card\" Motivate");
         Assert.Equal("walking", ann.pStatus);
+        Assert.Equal((true, false), (Shown("Employee Card/ButtonCancelTask"), Shown("Employee Card/ButtonAssignTask")));
         Assert.True(ben.pMotivateFreeze);
         Assert.Equal(new[] { 2 }, State.pMotivatedEmployees.Cast<int>());
         Run("wait 4");
@@ -104,7 +106,7 @@ public class JobTests : OfficeTest
         Assert.Equal(("idle", "idle", "working"), (Emp("Ann").pStatus, Emp("Ben").pStatus, Emp("Cleo").pStatus));
         Assert.Empty(State.pProductsSelling);
         Assert.Empty(State.pProductsAdvertising);
-        Run("call Cleo CancelTask");
+        Run("call \"Employee Card\" CancelTaskClick");
         Assert.Equal("idle", Emp("Cleo").pStatus);
         Assert.Equal(0, Get<StatusBox>("Status Box 9").GetProgress());
         Run("wait 10");
@@ -164,11 +166,12 @@ public class JobTests : OfficeTest
     }
 
     [Theory]
-    [InlineData("StartBossEnter", "I'm here to check on the office.")]
-    [InlineData("StartBossFired", "Good work this month.")]
-    public void Job11_VisitingBossWalksInTalksAndLeaves(string start, string dialogue)
+    [InlineData("StartBossEnter", 1, "I'm here to check on the office.")]
+    [InlineData("StartBossFired", 1, "Good work this month.")]
+    [InlineData("StartBossFired", 5, "This office is closing. Well done, all of you.")]
+    public void Job11_VisitingBossWalksInTalksAndLeavesAndIgnoresClicks(string start, int level, string dialogue)
     {
-        Run("call \"Mr. Grant\" " + start, "wait 6");
+        Run("set GameState GameState.pLevel " + level, "call \"Mr. Grant\" " + start, "call \"Mr. Grant\" JOnClick", "wait 6");
         Assert.Equal(dialogue, Text("Dialogue Box/Dialogue"));
         Assert.True(Shown("Mr. Grant"));
         Run(CloseDialogue, "wait 6");
