@@ -1655,7 +1655,7 @@ public partial class Employee : MonoBehaviour
 		string task = null;
 		if (pStatus == "idle")
 			task = JFunc.GetString("idle");
-		else if (pStatus == "walking")
+		else if (pStatus == "walking" && !GoingToMotivate())
 			task = JFunc.GetString("idle");
 		else
 		{
@@ -1692,7 +1692,7 @@ public partial class Employee : MonoBehaviour
 		string task = null;
 		if (pStatus == "idle")
 			task = "";
-		else if (pStatus == "walking")
+		else if (pStatus == "walking" && !GoingToMotivate())
 			task = "";
 		else
 		{

@@ -82,13 +82,13 @@ public class JobTests : OfficeTest
         Employee ann = Emp("Ann"), ben = Emp("Ben");
         Run("set Ben Employee.pEnergy 40", "call Ann JOnClick", "call \"Motivate Card\" SetEmployee Ben", "call \"Motivate Card\" Motivate");
         Assert.Equal("walking", ann.pStatus);
-        Assert.Equal((true, false), (Shown("Employee Card/ButtonCancelTask"), Shown("Employee Card/ButtonAssignTask")));
+        Assert.Equal((true, false, "Working", "Motivate: Ben"), (Shown("Employee Card/ButtonCancelTask"), Shown("Employee Card/ButtonAssignTask"), Text("Employee Card/TaskShort"), Text("Employee Card/TaskLong")));
         Assert.True(ben.pMotivateFreeze);
         Assert.Equal(new[] { 2 }, State.pMotivatedEmployees.Cast<int>());
         Run("wait 4");
         Assert.Equal(("desk2Talk", "working", "talkBack"), (ann.pCurrentNode, ann.pStatus, ann.pCurrentAnimation));
         Run("wait 15");
-        Assert.Equal("idle", ann.pStatus);
+        Assert.Equal(("idle", "Idle"), (ann.pStatus, Text("Employee Card/TaskShort")));
         Assert.Equal(new Vector3(-120, 40, -20), At("Ann"));
         Run("call Ann GiveReport", CloseDialogue);
         Assert.Equal("Ben gained 44 energy.", Text("Dialogue Box/Result"));
