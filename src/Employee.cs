@@ -2013,7 +2013,7 @@ public partial class Employee : MonoBehaviour
 		{
 			rot = 0;
 		}
-		pPreviousPoint = transform.localPosition;
+		pPreviousPoint = transform.position;
 		//update rotation
 		Quaternion rotation = pEmployee.transform.rotation;
 		rotation.y = rot;

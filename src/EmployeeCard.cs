@@ -304,8 +304,8 @@ public class EmployeeCard : MonoBehaviour
     }
     
     /// <summary>
-    /// Grey and lock are cleared after binding because this slot may have been locked or greyed
-    /// before.
+    /// Grey and lock are cleared and the energy widgets shown again after binding because this slot
+    /// may have been locked, greyed or emptied before.
     /// </summary>
     public virtual void  SetEmployee(GameObject employee)
     {
@@ -313,6 +313,10 @@ public class EmployeeCard : MonoBehaviour
         ChangeCharacter();
         pGrey.SetActive(false);
         pLock.SetActive(false);
+        pEnergyBar.SetActive(true);
+        pEnergyIcon.SetActive(true);
+        pEnergyFront.SetActive(true);
+        pEnergyBack.SetActive(true);
     }
     
     /// <summary>

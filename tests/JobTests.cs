@@ -298,5 +298,7 @@ public class JobTests : OfficeTest
         Assert.Equal(("Silhouette S", "", false), (Get<UISprite>("Fire Card/Face").spriteName, Text("Fire Card/Name"), Shown("Fire Card/Lock")));
         Run("call \"Fire Card\" SetLockedEmployee");
         Assert.True(Shown("Fire Card/Lock"));
+        Run("call \"Fire Card\" SetEmployee Ben");
+        Assert.Equal((false, true, true), (Shown("Fire Card/Lock"), Shown("Fire Card/EnergyBar"), Shown("Fire Card/EnergyIcon")));
     }
 }
