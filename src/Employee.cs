@@ -139,8 +139,8 @@ public partial class Employee : MonoBehaviour
 	public virtual void SetSize()
 	{
 		// Extents are half sizes. For example, an extent of 16 gives a width of 32.
-		pWidth = (int)(((tk2dBaseSprite)pCompAnimatedSprite).GetBounds().extents.x * 2);
-		pHeight = (int)(((tk2dBaseSprite)pCompAnimatedSprite).GetBounds().extents.y * 2);
+		pWidth = (int)(pCompAnimatedSprite.GetBounds().extents.x * 2);
+		pHeight = (int)(pCompAnimatedSprite.GetBounds().extents.y * 2);
 	}
 
 
@@ -218,7 +218,7 @@ public partial class Employee : MonoBehaviour
 				pExclamationPoint.transform.localPosition = pIconWalkOffset;
 				break;
 		}
-		((Exclamation)pExclamationPoint.GetComponent(typeof(Exclamation))).Point((Vector3)pIconSitOffset);
+		((Exclamation)pExclamationPoint.GetComponent(typeof(Exclamation))).Point(pIconSitOffset);
 		Vector3 iconPosition = pIcon.transform.localPosition;
 		// Keeps the icon at z -1 after the offset moves it.
 		iconPosition.z = -1;
@@ -241,7 +241,7 @@ public partial class Employee : MonoBehaviour
 			yield return null;
 
 		//hang out at desk
-		Vector3 sitLoc = (Vector3)SetPosition("desk" + pDesk);
+		SetPosition("desk" + pDesk);
 
 
 		pCurrentNode = "desk" + pDesk;
@@ -274,8 +274,6 @@ public partial class Employee : MonoBehaviour
 	}
 	public virtual void SetMotivateDirection()
 	{
-		int theDesk = ((Employee)pMotivateEmployee.GetComponent(typeof(Employee))).pID;
-
 		Quaternion rotation = pEmployee.transform.rotation;
 		if (((Office)pCompGameState.pOffice.GetComponent(typeof(Office))).pDeskDirection[((Employee)pMotivateEmployee.GetComponent(typeof(Employee))).pDesk] == "R")
 		{
@@ -848,7 +846,6 @@ public partial class Employee : MonoBehaviour
 	//Activity Functions
 	public virtual void CancelTask()
 	{
-		bool normalAction = true;
 		pOpportunityEarned = "none";
 		if (pExclamationPoint.activeSelf)
 			pExclamationPoint.SetActive(false);
@@ -871,7 +868,7 @@ public partial class Employee : MonoBehaviour
 					pTaskAssigned = false;
 					WalkTo("desk" + pDesk + "Up");
 				}
-				else if (pTaskComplete == normalAction) //finished task
+				else if (pTaskComplete) //finished task
 				{
 					Idle(false);
 				}
@@ -1278,9 +1275,9 @@ public partial class Employee : MonoBehaviour
 		{
 			// Every entry equal to the target's ID is removed, duplicates included. Stepping x
 			// back after RemoveAt re-checks the element that shifted into this slot.
-			if (RuntimeServices.EqualityOperator(pCompGameState.pMotivatedEmployees[x], ((Employee)pMotivateEmployee.GetComponent(typeof(Employee))).pID))
+			if (RuntimeServices.EqualityOperator(pCompGameState.pMotivatedEmployees[x], employeeComp.pID))
 			{
-				((CollectionBase)pCompGameState.pMotivatedEmployees).RemoveAt(x);
+				pCompGameState.pMotivatedEmployees.RemoveAt(x);
 
 				x--;
 			}
@@ -1614,11 +1611,11 @@ public partial class Employee : MonoBehaviour
 		// Face thresholds are above 66, above 33, and the rest. For example, 70 gives icon 0, 50
 		// gives icon 1 and 20 gives icon 3.
 		if (pEnergy > 66)
-			((tk2dBaseSprite)sprite).spriteId = ((tk2dBaseSprite)sprite).GetSpriteIdByName("Face Icon 0");
+			sprite.spriteId = sprite.GetSpriteIdByName("Face Icon 0");
 		else if (pEnergy > 33)
-			((tk2dBaseSprite)sprite).spriteId = ((tk2dBaseSprite)sprite).GetSpriteIdByName("Face Icon 1");
+			sprite.spriteId = sprite.GetSpriteIdByName("Face Icon 1");
 		else
-			((tk2dBaseSprite)sprite).spriteId = ((tk2dBaseSprite)sprite).GetSpriteIdByName("Face Icon 3");
+			sprite.spriteId = sprite.GetSpriteIdByName("Face Icon 3");
 
 		if (pEnergy <= 0)
 		{
@@ -1729,8 +1726,8 @@ public partial class Employee : MonoBehaviour
 	//Game Math Functions
 	public virtual void GetSellCashEarned()
 	{
-		float high = UnityBuiltins.parseFloat(pCompGameState.GetSellHigh(Convert.ToString(pTaskVar), gameObject));
-		float low = UnityBuiltins.parseFloat(pCompGameState.GetSellLow(Convert.ToString(pTaskVar), gameObject));
+		float high = pCompGameState.GetSellHigh(Convert.ToString(pTaskVar), gameObject);
+		float low = pCompGameState.GetSellLow(Convert.ToString(pTaskVar), gameObject);
 
 		// Both ends are floats and the result is truncated. For example, low 100 and high 200
 		// gives 100 to 200.
@@ -1740,16 +1737,16 @@ public partial class Employee : MonoBehaviour
 	{
 		// Boost is 20 + floor(80 × pMotivate / 100). For example, 50 gives 60, and 99 gives 20 +
 		// 79 = 99. A boost effect of "1.5" turns 60 into 90.
-		pMotivateIncrease = 20 + UnityBuiltins.parseInt(80 * (UnityBuiltins.parseFloat(pMotivate) / 100f));
+		pMotivateIncrease = 20 + UnityBuiltins.parseInt(80 * (pMotivate / 100f));
 		if (pEffect == "allBoost" || pEffect == "motivationBoost")
-			pMotivateIncrease = UnityBuiltins.parseInt(UnityBuiltins.parseFloat(pMotivateIncrease) * UnityBuiltins.parseFloat(pEffectVar));
+			pMotivateIncrease = UnityBuiltins.parseInt(pMotivateIncrease * UnityBuiltins.parseFloat(pEffectVar));
 	}
 	public virtual void GetStatIncrease()
 	{
 		// Base gain is 2. A boost effect of "1.5" gives 3 and "2.5" gives 5; parseInt truncates.
 		pStatIncrease = 2;
 		if (pEffect == "allBoost" || pEffect == "studyBoost")
-			pStatIncrease = UnityBuiltins.parseInt(UnityBuiltins.parseFloat(pStatIncrease) * UnityBuiltins.parseFloat(pEffectVar));
+			pStatIncrease = UnityBuiltins.parseInt(pStatIncrease * UnityBuiltins.parseFloat(pEffectVar));
 	}
 	public virtual void GetPopularityIncrease()
 	{
@@ -1782,7 +1779,7 @@ public partial class Employee : MonoBehaviour
 		pPopularityIncrease = tempPopInc;
 		if (pEffect == "allBoost" || pEffect == "advertiseBoost")
 		{
-			pPopularityIncrease = UnityBuiltins.parseFloat(pPopularityIncrease * UnityBuiltins.parseFloat(pEffectVar));
+			pPopularityIncrease = pPopularityIncrease * UnityBuiltins.parseFloat(pEffectVar);
 			if (pPopularityIncrease > .99f)
 				pPopularityIncrease = .99f;
 		}
@@ -1820,13 +1817,11 @@ public partial class Employee : MonoBehaviour
 		// The destination is recorded before the walk begins, so WalkComplete's
 		// SetPosition(pCurrentNode) lands on it. FindPath must read the old node first.
 		pCurrentNode = pointName;
-		Vector3[] temp2;
 
 		//if hotween is selected, use it
-		temp2 = new Vector3[pWalkPath.length];
 		if (pUseHotween)
 		{
-			temp2 = ((JMap)pCompMap.GetComponent(typeof(JMap))).PathToITweenPath(pWalkPath);
+			Vector3[] pathPoints = pCompMap.PathToITweenPath(pWalkPath);
 			Vector3 position = transform.position;
 			// Depth is zeroed for the start. The flag makes LateUpdate skip one depth override.
 			position.z = 0;
@@ -1836,7 +1831,7 @@ public partial class Employee : MonoBehaviour
 			// because its task is unassigned by then, it sits back down at its desk.
 			HOTween.To(transform, pSpeed,
 					new TweenParms()
-						.Prop("position", new PlugVector3Path(temp2))
+						.Prop("position", new PlugVector3Path(pathPoints))
 						.OnUpdate(PathUpdate)
 						.OnStepComplete(StepComplete)
 						.SpeedBased()
@@ -1869,17 +1864,17 @@ public partial class Employee : MonoBehaviour
 		}
 
 		//pull lot out and walk
-		Hashtable pThisNode = (Hashtable)pWalkPath.Shift();
+		Hashtable thisNode = (Hashtable)pWalkPath.Shift();
 		// The oncomplete callback is called by name, so renaming NextWalk breaks the chain.
 		iTween.MoveTo(gameObject, new Hashtable
 		{
-			{ "position", pThisNode["loc"] },
+			{ "position", thisNode["loc"] },
 			{ "speed", pSpeed },
 			{ "easeType", "linear" },
 			{ "oncompletetarget", gameObject }, { "oncomplete", "NextWalk" }
 		});
 
-		SetWalkDirection((Vector3)pThisNode["loc"]);
+		SetWalkDirection((Vector3)thisNode["loc"]);
 	}
 
 

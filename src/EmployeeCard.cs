@@ -113,9 +113,9 @@ public class EmployeeCard : MonoBehaviour
             compEmployee = ((Employee) pEmployee.GetComponent(typeof(Employee)));
         string faceStr = null;
         if (pType == "motivate" || pType == "fire")
-            faceStr = YTBVars.pFaceStrings[((Employee) compEmployee.GetComponent(typeof(Employee))).pType] + " S";
+            faceStr = YTBVars.pFaceStrings[compEmployee.pType] + " S";
         else
-            faceStr = YTBVars.pFaceStrings[((Employee) compEmployee.GetComponent(typeof(Employee))).pType] + " L";
+            faceStr = YTBVars.pFaceStrings[compEmployee.pType] + " L";
         ((UISprite) pFace.GetComponent(typeof(UISprite))).spriteName = faceStr;
         ((UISprite) pFace.GetComponent(typeof(UISprite))).MakePixelPerfect();
         // After MakePixelPerfect the face is pinned at local z -1. Every face setter here does the
@@ -350,10 +350,10 @@ public class EmployeeCard : MonoBehaviour
         ((UISlider) pMotivateBar.GetComponent(typeof(UISlider))).sliderValue = 0;
         if (pLabelResearchNum != null)
         {
-            ((UILabel) pLabelResearchNum.GetComponent(typeof(UILabel))).text = 0.ToString();
-            ((UILabel) pLabelSellNum.GetComponent(typeof(UILabel))).text = 0.ToString();
-            ((UILabel) pLabelAdvertiseNum.GetComponent(typeof(UILabel))).text = 0.ToString();
-            ((UILabel) pLabelMotivateNum.GetComponent(typeof(UILabel))).text = 0.ToString();
+            ((UILabel) pLabelResearchNum.GetComponent(typeof(UILabel))).text = "0";
+            ((UILabel) pLabelSellNum.GetComponent(typeof(UILabel))).text = "0";
+            ((UILabel) pLabelAdvertiseNum.GetComponent(typeof(UILabel))).text = "0";
+            ((UILabel) pLabelMotivateNum.GetComponent(typeof(UILabel))).text = "0";
         }
         pEnergyBar.SetActive(false);
         pEnergyIcon.SetActive(false);

@@ -66,13 +66,13 @@ public class EmployeesMenu : MonoBehaviour
             if (i < pEmployees.length)
             {
                 EmployeeCard compCard = ((EmployeeCard) pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard)));
-                object compEmployee = pEmployees[i];
+                object employee = pEmployees[i];
                 // Array elements are untyped, so a non-GameObject element is coerced before
                 // binding.
-                if (!(compEmployee is GameObject))
-                    compEmployee = Boo.Lang.Runtime.RuntimeServices.Coerce(compEmployee, typeof(GameObject));
-                compCard.SetEmployee((GameObject) compEmployee);
-                ((EmployeeCard) pEmployeeCards[i - 1].GetComponent(typeof(EmployeeCard))).MakeMenuCard();
+                if (!(employee is GameObject))
+                    employee = Boo.Lang.Runtime.RuntimeServices.Coerce(employee, typeof(GameObject));
+                compCard.SetEmployee((GameObject) employee);
+                compCard.MakeMenuCard();
             }
             else
             {

@@ -53,16 +53,6 @@ namespace UnityScript.Lang
         {
             return float.Parse(value, CultureInfo.InvariantCulture);
         }
-
-        public static float parseFloat(int value)
-        {
-            return value;
-        }
-
-        public static float parseFloat(float value)
-        {
-            return value;
-        }
     }
 
     public static class UnityRuntimeServices
