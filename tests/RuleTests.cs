@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The mends and the rules and error paths that the jobs rest on.</summary>
+/// <summary>The rules and error paths that the game's actions rest on.</summary>
 public class RuleTests : OfficeTest
 {
     public class Ticks : MonoBehaviour

@@ -4,11 +4,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test per job of DESIGN.md, each started the way the program starts it.</summary>
-public class JobTests : OfficeTest
+/// <summary>One test for each thing the game does, each started the way the program starts it.</summary>
+public class GameplayTests : OfficeTest
 {
     [Fact]
-    public void Job01_ClickShowsTheEmployeeOnThePanelCardAndCloseSlidesItOut()
+    public void ClickShowsTheEmployeeOnThePanelCardAndCloseSlidesItOut()
     {
         Run("call Ann JOnClick", "wait 1");
         Assert.Equal(0.5f, At("Employee Card").x, 3);
@@ -23,7 +23,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job02_StudyReportsTheStatBeforeAndAfterAndRaisesStatPayAndSalaries()
+    public void StudyReportsTheStatBeforeAndAfterAndRaisesStatPayAndSalaries()
     {
         Employee ann = Emp("Ann");
         Run("call Ann JOnClick", "call Tabs Study sell", "wait 5");
@@ -41,7 +41,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job03_ResearchReportsAndShowsTheOpportunityFound()
+    public void ResearchReportsAndShowsTheOpportunityFound()
     {
         Run("set Ben Employee.pResearch 100", "call Ben JOnClick", "call Tabs Research market", "wait 10.5", "call Ben GiveReport");
         Assert.Equal("Research complete.", Text("Dialogue Box/Result"));
@@ -52,7 +52,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job04_SellBringsCashInTheProductsRangeAndLowersItsPopularity()
+    public void SellBringsCashInTheProductsRangeAndLowersItsPopularity()
     {
         Run("call Ben JOnClick", "call Tabs Sell widget");
         Assert.True(State.pProductsSelling.ContainsKey("widget"));
@@ -66,7 +66,7 @@ public class JobTests : OfficeTest
     [Theory]
     [InlineData("radio")]
     [InlineData("3")]
-    public void Job05_AdvertiseByMediumNameOrNumberRaisesPopularity(string medium)
+    public void AdvertiseByMediumNameOrNumberRaisesPopularity(string medium)
     {
         Run("call Ben JOnClick", "call Tabs Advertise " + medium + " gadget");
         Assert.Equal("Advertise: Gadget", Text("Employee Card/TaskLong"));
@@ -77,7 +77,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job06_MotivatorWalksToTheColleagueTalksBoostsEnergyAndWalksBack()
+    public void MotivatorWalksToTheColleagueTalksBoostsEnergyAndWalksBack()
     {
         Employee ann = Emp("Ann"), ben = Emp("Ben");
         Run("set Ben Employee.pEnergy 40", "call Ann JOnClick", "call \"Motivate Card\" SetEmployee Ben", "call \"Motivate Card\" Motivate");
@@ -98,7 +98,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job07_CancelStopsOneTaskAndCancellingAProductStopsEveryTaskOnIt()
+    public void CancelStopsOneTaskAndCancellingAProductStopsEveryTaskOnIt()
     {
         Run("call Ann JOnClick", "call Tabs Sell widget", "call Ben JOnClick", "call Tabs Advertise radio widget",
             "call Cleo JOnClick", "call Tabs Study sell", "wait 1");
@@ -114,7 +114,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job08_FiredEmployeeWalksToTheBossTalksAndLeavesThroughTheDoor()
+    public void FiredEmployeeWalksToTheBossTalksAndLeavesThroughTheDoor()
     {
         Run("call Cleo JOnClick", "call Tabs Study sell", "call Cleo StartFire", "wait 5");
         Assert.Equal("desk0Talk", Emp("Cleo").pCurrentNode);
@@ -126,7 +126,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job09_EnergyDrainsWhileWorkingAndAtZeroTheEmployeeGoesOnVacationAndComesBack()
+    public void EnergyDrainsWhileWorkingAndAtZeroTheEmployeeGoesOnVacationAndComesBack()
     {
         Employee ben = Emp("Ben");
         Run("set Ben Employee.pEnergy 40", "call Ben JOnClick", "call Tabs Study research", "wait 2");
@@ -147,7 +147,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job10_TimedBoostShowsAStarAndEndsWithANoticeAndASeminarLeaveReturnsWithItsIncrease()
+    public void TimedBoostShowsAStarAndEndsWithANoticeAndASeminarLeaveReturnsWithItsIncrease()
     {
         Employee ann = Emp("Ann");
         Run("call Ann SetEffect sellBoost 2 3", "call Ann JOnClick");
@@ -169,7 +169,7 @@ public class JobTests : OfficeTest
     [InlineData("StartBossEnter", 1, "I'm here to check on the office.")]
     [InlineData("StartBossFired", 1, "Good work this month.")]
     [InlineData("StartBossFired", 5, "This office is closing. Well done, all of you.")]
-    public void Job11_VisitingBossWalksInTalksAndLeavesAndIgnoresClicks(string start, int level, string dialogue)
+    public void VisitingBossWalksInTalksAndLeavesAndIgnoresClicks(string start, int level, string dialogue)
     {
         Run("set GameState GameState.pLevel " + level, "call \"Mr. Grant\" " + start, "call \"Mr. Grant\" JOnClick", "wait 6");
         Assert.Equal(dialogue, Text("Dialogue Box/Dialogue"));
@@ -179,7 +179,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job11_PlayerBossWalksInFromTheDoorToHisDesk()
+    public void PlayerBossWalksInFromTheDoorToHisDesk()
     {
         Run("call Boss PlayerBossEnter");
         Assert.Equal(new Vector3(0, -200, 0), At("Boss"));
@@ -190,7 +190,7 @@ public class JobTests : OfficeTest
     [Theory]
     [InlineData("Dan", null)]
     [InlineData("Ben", "Ben has joined the team.")]
-    public void Job12_NewHireWalksInIntroducesHimselfAndSitsAndTypes4And9GetANotice(string name, string notice)
+    public void NewHireWalksInIntroducesHimselfAndSitsAndTypes4And9GetANotice(string name, string notice)
     {
         Employee hire = Emp(name);
         Run("call " + name + " StartIntroduce", "wait 6");
@@ -203,7 +203,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job13_NamePromptPreviewsTheTypeAndNamesTheHireAsTyped()
+    public void NamePromptPreviewsTheTypeAndNamesTheHireAsTyped()
     {
         Run("call Dan GetEmployeeName");
         Assert.True(Shown("Enter Name"));
@@ -218,7 +218,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job14_EmployeesMenuOpensOverAGreyPanelWithTheStaffAndCloses()
+    public void EmployeesMenuOpensOverAGreyPanelWithTheStaffAndCloses()
     {
         Run("call \"Employees Menu\" Open Boss,Ann,Ben,Cleo 5", "wait 1");
         Assert.Equal(("Ann", "Cleo"), (Text("Employees Menu/Card 1/Name"), Text("Employees Menu/Card 3/Name")));
@@ -234,7 +234,7 @@ public class JobTests : OfficeTest
     [Theory]
     [InlineData("Ann")]
     [InlineData("Ben")]
-    public void Job15_WalkingWithEitherTweenTurnsAndTakesDepthFromZonesAndOtherWalkers(string name)
+    public void WalkingWithEitherTweenTurnsAndTakesDepthFromZonesAndOtherWalkers(string name)
     {
         Employee walker = Emp(name);
         Run("call " + name + " WalkTo door");
@@ -247,7 +247,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job16_IdleEmployeeSitsAndAPhoneTaskCyclesPickupTalkAndHangUp()
+    public void IdleEmployeeSitsAndAPhoneTaskCyclesPickupTalkAndHangUp()
     {
         Employee ann = Emp("Ann");
         Assert.Equal(("idle", "sit"), (ann.pStatus, ann.pCurrentAnimation));
@@ -264,7 +264,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job17_ExclamationBobsAndPunchesWhenATaskEndsAndHidesOnTheReport()
+    public void ExclamationBobsAndPunchesWhenATaskEndsAndHidesOnTheReport()
     {
         Run("call Ann JOnClick", "call Tabs Study sell", "wait 10.05");
         Assert.True(Shown("Ann/Exclamation"));
@@ -286,7 +286,7 @@ public class JobTests : OfficeTest
     }
 
     [Fact]
-    public void Job18_SmallCardBindsAnEmployeeGreysOutAndShowsEmptyOrLocked()
+    public void SmallCardBindsAnEmployeeGreysOutAndShowsEmptyOrLocked()
     {
         Run("call \"Fire Card\" SetEmployee Cleo");
         Assert.Equal(("Face 9 S", "Cleo"), (Get<UISprite>("Fire Card/Face").spriteName, Text("Fire Card/Name")));
