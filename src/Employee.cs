@@ -421,7 +421,7 @@ public partial class Employee : MonoBehaviour
 		}
 
 		pTaskAssigned = true;
-		pTaskVar = UnityRuntimeServices.GetProperty(employee, "pID");
+		pTaskVar = compEmployee.pID;
 		pMotivateEmployee = employee;
 		((TabMenu)pCompGameState.pTabsMenu.GetComponent(typeof(TabMenu))).Close();
 

@@ -1,11 +1,10 @@
 // Stand-in for UnityScript.Lang, the library of compiled UnityScript code: its dynamic Array, the
-// parseInt/parseFloat built-ins and the runtime's late-bound member access and calls.
+// parseInt/parseFloat built-ins and the runtime's late-bound calls.
 using System;
 using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using UnityEngine;
 
 namespace UnityScript.Lang
 {
@@ -57,23 +56,6 @@ namespace UnityScript.Lang
 
     public static class UnityRuntimeServices
     {
-        /// <summary>A field or property by name; on a GameObject, of the component that has it.</summary>
-        public static object GetProperty(object target, string name)
-        {
-            GameObject gameObject = target as GameObject;
-            object[] holders = gameObject == null ? new[] { target } : new object[] { gameObject }.Concat(gameObject.components).ToArray();
-            foreach (object holder in holders)
-            {
-                FieldInfo field = holder.GetType().GetField(name);
-                if (field != null)
-                    return field.GetValue(holder);
-                PropertyInfo property = holder.GetType().GetProperty(name);
-                if (property != null)
-                    return property.GetValue(holder);
-            }
-            throw new MissingMemberException(target + " has no member " + name);
-        }
-
         /// <summary>Calls the overload whose parameters take the arguments' runtime types.</summary>
         public static object Invoke(object target, string name, object[] args, Type scriptBaseType)
         {
